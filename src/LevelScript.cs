@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class LevelScript : MonoBehaviour {
+	
+	void Start () {
+	
+	}
+
+	void Update () {
+
+	}
+	void OnTriggerEnter(Collider other){
+		// Only an object named ColliderBody completes the level.
+		if(GameManager.Instance.gamelevel<= GameManager.Instance.gamelevel && other.gameObject.name=="ColliderBody"){
+			GameManager.Instance.levelcomplete=true;
+		}
+	}
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class cOLLIOSN : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+	void OnTriggerEnter(Collider other) 
+	{ 	
+		if (other.gameObject.name == "Collider")
+		{
+		 GameManager.Instance.isleveltrue = true;
+		}
+		
+	}
+}
