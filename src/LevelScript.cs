@@ -12,7 +12,7 @@ public class LevelScript : MonoBehaviour {
 	void OnTriggerEnter(Collider other){
 		// Only an object named ColliderBody completes the level.
 		if(GameManager.Instance.gamelevel<= GameManager.Instance.gamelevel && other.gameObject.name=="ColliderBody"){
-			GameManager.Instance.levelcomplete=true;
+			GameManager.Instance.isleveltrue=true;
 		}
 	}
 }

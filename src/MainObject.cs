@@ -55,6 +55,7 @@ public class MainObject : MonoBehaviour
 				GameManager.Instance.pizzacam = GameObject.Find("PizzaCam");
 				GameManager.Instance.pizzaboy = GameObject.Find ("PizzaBoy");
 				GameManager.Instance.clickable = false;
+				GameManager.Instance.timerStart = true;
 
 
 
