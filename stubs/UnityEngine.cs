@@ -52,15 +52,14 @@ namespace UnityEngine {
 
 		// The cameras draw through their enabled effects, then the editor draws the gizmos.
 		public static void Render() {
-			foreach (var o in Objects.ToArray())
-				if (o.activeSelf && o.GetComponent<Camera>() is Camera camera && camera.enabled)
-					foreach (var b in o.components.OfType<Behaviour>().ToArray())
-						if (b.enabled) b.Call("OnRenderImage", new RenderTexture(), new RenderTexture());
+			foreach (var b in Behaviours())
+				if (b.enabled && b.GetComponent<Camera>() is Camera camera && camera.enabled)
+					b.Call("OnRenderImage", new RenderTexture(), new RenderTexture());
 			foreach (var b in Behaviours()) b.Call("OnDrawGizmos");
 		}
 
 		static IEnumerable<Behaviour> Behaviours() =>
-			Objects.ToArray().Where(o => o && o.activeSelf).SelectMany(o => o.components.ToArray().OfType<Behaviour>()).Where(b => b && b.gameObject.activeSelf);
+			Objects.ToArray().SelectMany(o => o.components.ToArray().OfType<Behaviour>()).Where(b => b && b.gameObject.activeSelf);
 
 		internal static void Run(MonoBehaviour owner, IEnumerator steps) {
 			var r = new Routine { owner = owner, steps = steps };
