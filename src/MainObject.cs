@@ -390,7 +390,8 @@ public class MainObject : MonoBehaviour
 			int gamelevel1=GameManager.Instance.gamelevel;
 				 
 			AdsHandler.Instance.ShowChartboost();
-			PlayerPrefs.SetInt("gamelevel", gamelevel1);
+			if(gamelevel1 > PlayerPrefs.GetInt("gamelevel", 1))
+				PlayerPrefs.SetInt("gamelevel", gamelevel1);
 		}
 		void gameOver()
 		{

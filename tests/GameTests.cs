@@ -167,7 +167,7 @@ public class GameTests {
 		Assert.Equal(handOver, Active("PizzaCam"));
 		Assert.Equal(handOver, !Active("Main Camera"));
 		Assert.Equal(handOver ? "Take 001" : null, Get("PizzaBoy").animation.clip);
-		Assert.Equal(handOver ? 8 : level + 1, PlayerPrefs.GetInt("gamelevel"));
+		Assert.Equal(handOver || level < 8 ? 8 : 9, PlayerPrefs.GetInt("gamelevel"));
 		Assert.Equal(!handOver && level < 8, Active("Nextbtn"));
 		Assert.Equal(handOver, Active("Track" + level));
 		Assert.Equal(!handOver, Printed().Contains("Chartboost"));
