@@ -121,7 +121,7 @@ public static class Program {
 		Make("Dilogbox").At(15.55f, 0, 0);
 		for (int i = 1; i < 9; i++) {
 			Make("Story" + i).At(10, 0, 0);
-			Make("Track" + i, typeof(cOLLIOSN), typeof(LevelScript)).At(i * 100, 0, i * 50);
+			Make("Track" + i, typeof(CollisionTrigger), typeof(LevelScript)).At(i * 100, 0, i * 50);
 		}
 		var car = Make("Car_01");
 

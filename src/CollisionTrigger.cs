@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class cOLLIOSN : MonoBehaviour {
+public class CollisionTrigger : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
