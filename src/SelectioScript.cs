@@ -5,7 +5,7 @@ public class SelectioScript : MonoBehaviour
     int i;
     bool AllowtoenterScene = false;
     private GameObject pleaswait;
-    string track = "lock";
+    string lockPrefix = "lock";
     void Start()
     {
         pleaswait = GameObject.Find("Waite");
@@ -27,16 +27,13 @@ public class SelectioScript : MonoBehaviour
         {
             if (i <= PlayerPrefs.GetInt("gamelevel", 1))
             {
-                var d = track + i;
-               
                 // GameObject.Find only returns active objects, so every lock must be active when
                 // the scene starts.
-                GameObject.Find(d).SetActive(false);
+                GameObject.Find(lockPrefix + i).SetActive(false);
             }
             else
             {
-                var d = track + i;
-                GameObject.Find(d).SetActive(true);
+                GameObject.Find(lockPrefix + i).SetActive(true);
                 
             }
         }
