@@ -228,7 +228,7 @@ public class MainObject : MonoBehaviour
 						 track6.SetActive(false);
 						 track7.SetActive(false);
 						 track8.SetActive(false);
-						 Arrow.transform.localScale = new Vector3(0,0,0);
+						 Arrow.transform.localScale = Vector3.zero;
 					
 				}
 					
@@ -387,11 +387,9 @@ public class MainObject : MonoBehaviour
 				
 			}
 			GameManager.Instance.gamelevel ++;
-			int gamelevel1=GameManager.Instance.gamelevel;
-				 
 			AdsHandler.Instance.ShowChartboost();
-			if(gamelevel1 > PlayerPrefs.GetInt("gamelevel", 1))
-				PlayerPrefs.SetInt("gamelevel", gamelevel1);
+			if(GameManager.Instance.gamelevel > PlayerPrefs.GetInt("gamelevel", 1))
+				PlayerPrefs.SetInt("gamelevel", GameManager.Instance.gamelevel);
 		}
 		void gameOver()
 		{
@@ -462,7 +460,7 @@ public class MainObject : MonoBehaviour
 				AudioListener.pause =false;
 				GUIMain.SetActive(true);
 				if( GameManager.Instance.gamelevel ==9)
-						Arrow.transform.localScale = new Vector3(0,0,0);
+						Arrow.transform.localScale = Vector3.zero;
 				if((GameManager.Instance.gamelevel) ==1)
 				{
 					track1.SetActive(true);
