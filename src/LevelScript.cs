@@ -11,7 +11,7 @@ public class LevelScript : MonoBehaviour {
 	}
 	void OnTriggerEnter(Collider other){
 		// Only an object named ColliderBody completes the level.
-		if(GameManager.Instance.gamelevel<= GameManager.Instance.gamelevel && other.gameObject.name=="ColliderBody"){
+		if(other.gameObject.name=="ColliderBody"){
 			GameManager.Instance.isleveltrue=true;
 		}
 	}
